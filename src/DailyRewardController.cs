@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class DailyRewardController : MonoBehaviour {
+
+    public enum DailyBonusFieldState { CurrentState, CompletedState, SkippedState, OtherState }
+}

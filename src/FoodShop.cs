@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class FoodShop : MonoBehaviour {
+
+    public enum BuyingFoodType { Diamond, Coin, Video, Locked }
+}
