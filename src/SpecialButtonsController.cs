@@ -199,6 +199,7 @@ public class SpecialButtonsController : MonoBehaviour {
 
             // Ticks once a second, starting after one second. timeLeft is counted down from memory
             // and the clock is not read again.
+            CancelInvoke("StartTimer");
             InvokeRepeating("StartTimer",1,1);
         }
         else

@@ -146,7 +146,8 @@ namespace UnityEngine
     /// </summary>
     public static class EngineHost
     {
-        public const float FrameTime = 0.02f;
+        /// <summary>A 64th of a second: exact in binary, so frames add up to whole seconds.</summary>
+        public const float FrameTime = 1f / 64;
         public static string LastOpenedUrl;
         public static int LevelLoads;
 
