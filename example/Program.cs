@@ -48,21 +48,10 @@ public static class Program
         Show("collider sizes", string.Join(" ", about.buttonHolder.GetComponentsInChildren<BoxCollider>().Concat(about.bottomButtonHolder.GetComponentsInChildren<BoxCollider>()).Select(c => c.size)));
     }
 
-    /// <summary>Komunikacija with a native interstitial panel, an ad queued (or none), one frame to load it.</summary>
-    static native_ad_calculations AdsReady(UnifiedNativeAd ad, bool dialog = false)
-    {
-        native_ad_calculations panel = Scenes.NativePanel(dialog, 1080, 1920);
-        Scenes.Komunikacija(panel.gameObject);
-        if (ad != null) AdLoader.Queue.Enqueue(ad);
-        EngineHost.Frame();
-        EngineHost.Frame();
-        return panel;
-    }
-
     static void EndScreen()
     {
         UnifiedNativeAd ad = Scenes.Ad(false);
-        native_ad_calculations panel = AdsReady(ad);
+        native_ad_calculations panel = Scenes.AdsReady(ad);
         Scenes.Level(120, 35);
         PlayerPrefs.SetInt("ConnectHighScore", 100);
         Constants.brojacPartijaMiniGames = 1;
@@ -128,7 +117,7 @@ public static class Program
     static void Bubble()
     {
         UnifiedNativeAd ad = Scenes.Ad(true);
-        AdsReady(ad);
+        Scenes.AdsReady(ad);
         SetBubbleForNativeAd bubble = Scenes.Bubble();
         bubble.gameObject.SetActive(true);
         EngineHost.Frame();
@@ -340,7 +329,7 @@ public static class Program
         foreach (bool dialog in new[] { true, false })
         {
             Scenes.Reset();
-            native_ad_calculations panel = AdsReady(Scenes.Ad(true), dialog);
+            native_ad_calculations panel = Scenes.AdsReady(Scenes.Ad(true), dialog);
             Komunikacija kom = GameObject.Find("Komunikacija").GetComponent<Komunikacija>();
             kom.PrikaziInterstitalReklamu("level");
             Show((dialog ? "dialog" : "full screen") + ": shown, headline", panel.gameObject.activeSelf + ", " + panel.native_ad_headline.text);

@@ -84,6 +84,17 @@ public static class Scenes
         return kom;
     }
 
+    /// <summary>Komunikacija with a native interstitial panel, an ad queued (or none), one frame to load it.</summary>
+    public static native_ad_calculations AdsReady(UnifiedNativeAd ad, bool dialog = false)
+    {
+        native_ad_calculations panel = NativePanel(dialog, 1080, 1920);
+        Komunikacija(panel.gameObject);
+        if (ad != null) AdLoader.Queue.Enqueue(ad);
+        EngineHost.Frame();
+        EngineHost.Frame();
+        return panel;
+    }
+
     /// <summary>The native interstitial panel, left inactive: Komunikacija opens it.</summary>
     public static native_ad_calculations NativePanel(bool dialog, float canvasWidth, float canvasHeight)
     {
