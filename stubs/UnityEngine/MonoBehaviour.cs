@@ -168,14 +168,14 @@ namespace UnityEngine
             for (int i = 0; i < frames; i++) Frame();
         }
 
-        public static void Press(Vector2 screenPoint)
+        public static void Press(Vector3 screenPoint)
         {
             Input.mousePosition = screenPoint;
             Input.mouseDown = true;
             Frame();
         }
 
-        public static void Release(Vector2 screenPoint)
+        public static void Release(Vector3 screenPoint)
         {
             Input.mousePosition = screenPoint;
             Input.mouseUp = true;
