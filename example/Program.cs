@@ -52,27 +52,21 @@ public static class Program
     {
         UnifiedNativeAd ad = Scenes.Ad(false);
         native_ad_calculations panel = Scenes.AdsReady(ad);
-        Scenes.Level(120, 35);
         PlayerPrefs.SetInt("ConnectHighScore", 100);
         Constants.brojacPartijaMiniGames = 1;
-        KrajIgriceConnect end = Scenes.EndScreen();
-        end.gameObject.SetActive(true);
-        EngineHost.Frame();
+        KrajIgriceConnect end = Scenes.OpenEndScreen(120, 35);
         Show("native ad shown", end.nativeAdCeo.activeSelf + ", cross-promo " + end.crossPromoCeo.activeSelf);
         Show("ad texts", end.titleTXT.text + " / " + end.callToActionTXT.text + " / " + end.descriptionTXT.text);
         Show("icon from", end.ikonica.sprite.texture == ad.GetImageTextures()[0] ? "the ad's image (no icon)" : "the icon");
-        Show("registered", ad.CallToActionObject.name + ", " + ad.IconObject.name + ", " + ad.AdChoicesObject.name);
+        Show("registered (last by the interstitial panel that opened)", ad.CallToActionObject.name + ", " + ad.IconObject.name + ", " + ad.AdChoicesObject.name);
         Show("coins, score, best", end.brojKoina.text + ", " + end.score.text + ", " + end.highScore.text);
         Show("round " + Constants.brojacPartijaMiniGames + ": interstitial panel open", panel.gameObject.activeSelf);
         Show("background music playing", end.pozadinskiZvuk.isPlaying);
 
         Scenes.Reset();
         Scenes.Komunikacija();
-        Scenes.Level(80, 10);
         PlayerPrefs.SetInt("ConnectHighScore", 100);
-        end = Scenes.EndScreen();
-        end.gameObject.SetActive(true);
-        EngineHost.Frame();
+        end = Scenes.OpenEndScreen(80, 10);
         Show("no ad: native ad shown", end.nativeAdCeo.activeSelf + ", cross-promo " + end.crossPromoCeo.activeSelf + ", first game " + end.games[0].activeSelf);
         Show("lower round: score, best", end.score.text + ", " + end.highScore.text);
     }
@@ -80,10 +74,7 @@ public static class Program
     static void EndButtons()
     {
         Scenes.Komunikacija();
-        Scenes.Level(50, 5);
-        KrajIgriceConnect end = Scenes.EndScreen();
-        end.gameObject.SetActive(true);
-        EngineHost.Frame();
+        KrajIgriceConnect end = Scenes.OpenEndScreen(50, 5);
         GameObject leaderboard = GameObject.Find("LeaderboardDugme");
         EngineHost.Press(new Vector2(0, 0));
         Show("pressed: Animator dugmePritisnuto", leaderboard.GetComponent<Animator>().GetBool("dugmePritisnuto"));

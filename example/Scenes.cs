@@ -179,6 +179,16 @@ public static class Scenes
         return end;
     }
 
+    /// <summary>The end screen after a round with that score and those coins: opened, one frame run.</summary>
+    public static KrajIgriceConnect OpenEndScreen(int score, int coinsWon)
+    {
+        Level(score, coinsWon);
+        KrajIgriceConnect end = EndScreen();
+        end.gameObject.SetActive(true);
+        EngineHost.Frame();
+        return end;
+    }
+
     public static SetBubbleForNativeAd Bubble()
     {
         GameObject g = Obj("NativeAdBubble");

@@ -41,12 +41,9 @@ public class JobTests : EngineTest
     {
         UnifiedNativeAd ad = Scenes.Ad(true);
         native_ad_calculations panel = Scenes.AdsReady(ad);
-        Scenes.Level(120, 35);
         PlayerPrefs.SetInt("ConnectHighScore", 100);
         Constants.brojacPartijaMiniGames = 1;
-        KrajIgriceConnect end = Scenes.EndScreen();
-        end.gameObject.SetActive(true);
-        EngineHost.Frame();
+        KrajIgriceConnect end = Scenes.OpenEndScreen(120, 35);
 
         Assert.True(end.nativeAdCeo.activeSelf);
         Assert.False(end.crossPromoCeo.activeSelf);
@@ -64,10 +61,7 @@ public class JobTests : EngineTest
     public void EndScreenButtonsActOnTap()
     {
         Scenes.Komunikacija();
-        Scenes.Level(50, 5);
-        KrajIgriceConnect end = Scenes.EndScreen();
-        end.gameObject.SetActive(true);
-        EngineHost.Frame();
+        KrajIgriceConnect end = Scenes.OpenEndScreen(50, 5);
         Animator leaderboard = GameObject.Find("LeaderboardDugme").GetComponent<Animator>();
         EngineHost.Press(new Vector2(0, 0));
         Assert.True(leaderboard.GetBool("dugmePritisnuto"));

@@ -7,21 +7,12 @@ using Xunit;
 /// <summary>The rules, branches and error paths that the jobs rest on.</summary>
 public class RuleTests : EngineTest
 {
-    static KrajIgriceConnect OpenEndScreen(int score)
-    {
-        Scenes.Level(score, 0);
-        KrajIgriceConnect end = Scenes.EndScreen();
-        end.gameObject.SetActive(true);
-        EngineHost.Frame();
-        return end;
-    }
-
     [Fact]
     public void EndScreenPromotesTheFirstAppBinderReportsMissingWhenThereIsNoAdOrAdsAreBlocked_AndKeepsTheBestScore()
     {
         Scenes.Komunikacija();
         PlayerPrefs.SetInt("ConnectHighScore", 100);
-        KrajIgriceConnect end = OpenEndScreen(80);
+        KrajIgriceConnect end = Scenes.OpenEndScreen(80, 0);
         Assert.False(end.nativeAdCeo.activeSelf);
         Assert.True(end.crossPromoCeo.activeSelf);
         Assert.Equal(new[] { true, false, false, false }, end.games.Select(g => g.activeSelf));
@@ -31,7 +22,7 @@ public class RuleTests : EngineTest
         Scenes.Reset();
         Scenes.AdsReady(Scenes.Ad(true));
         PlayerPrefs.SetInt("BlokirajReklame", 1);
-        end = OpenEndScreen(10);
+        end = Scenes.OpenEndScreen(10, 0);
         Assert.False(end.nativeAdCeo.activeSelf);
         Assert.True(end.games[0].activeSelf);
     }
@@ -45,7 +36,7 @@ public class RuleTests : EngineTest
         native_ad_calculations panel = Scenes.AdsReady(Scenes.Ad(true));
         Constants.brojacPartijaMiniGames = roundsBefore;
         Constants.pustenVideoMiniIgre = video;
-        OpenEndScreen(5);
+        Scenes.OpenEndScreen(5, 0);
         Assert.Equal(opened, panel.gameObject.activeSelf);
         Assert.False(Constants.pustenVideoMiniIgre);
     }
@@ -54,7 +45,7 @@ public class RuleTests : EngineTest
     public void EndScreenIgnoresATapDraggedOffAButtonAndEscapeClosesChartboostBeforeTheLoader()
     {
         Scenes.Komunikacija();
-        KrajIgriceConnect end = OpenEndScreen(30);
+        KrajIgriceConnect end = Scenes.OpenEndScreen(30, 0);
         EngineHost.Press(GameObject.Find("RestartDugme").transform.position);
         Assert.True(GameObject.Find("RestartDugme").GetComponent<Animator>().GetBool("dugmePritisnuto"));
         EngineHost.Release(GameObject.Find("QuitDugme").transform.position);
