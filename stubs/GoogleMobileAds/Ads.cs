@@ -14,8 +14,7 @@ namespace GoogleMobileAds.Api
 {
     public static class MobileAds
     {
-        public static string AppId { get; private set; }
-        public static void Initialize(string appId) { AppId = appId; }
+        public static void Initialize(string appId) { }
     }
 
     public class AdRequest
@@ -31,7 +30,6 @@ namespace GoogleMobileAds.Api
         /// <summary>The host's part: the ads that the next loads hand out, in order.</summary>
         public static readonly Queue<UnifiedNativeAd> Queue = new Queue<UnifiedNativeAd>();
 
-        public string AdUnitId { get; private set; }
         public event EventHandler<UnifiedNativeAdEventArgs> OnUnifiedNativeAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 
@@ -50,10 +48,9 @@ namespace GoogleMobileAds.Api
 
         public class Builder
         {
-            readonly string adUnitId;
-            public Builder(string adUnitId) { this.adUnitId = adUnitId; }
+            public Builder(string adUnitId) { }
             public Builder ForUnifiedNativeAd() { return this; }
-            public AdLoader Build() { return new AdLoader { AdUnitId = adUnitId }; }
+            public AdLoader Build() { return new AdLoader(); }
         }
     }
 

@@ -79,7 +79,6 @@ namespace UnityEngine
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         public string error { get; private set; }
-        public string text { get; private set; }
         public override bool keepWaiting { get { return false; } }
 
         public WWW(string url)
@@ -90,7 +89,6 @@ namespace UnityEngine
             {
                 using (HttpResponseMessage response = client.GetAsync(url).GetAwaiter().GetResult())
                 {
-                    text = response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
                     if (!response.IsSuccessStatusCode) error = (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
