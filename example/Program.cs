@@ -202,11 +202,6 @@ public static class Program
         Show("highlight", header.active.activeSelf);
     }
 
-    static void Deadline(double seconds)
-    {
-        PlayerPrefs.SetString("Vreme7DanaUnapred", DateTime.UtcNow.AddSeconds(seconds).ToBinary().ToString());
-    }
-
     static void SevenDays()
     {
         Scenes.Online(true);
@@ -217,12 +212,12 @@ public static class Program
         Show("online, first check: button, timer, deadline set", buttons.sevenDaysButton.activeSelf + ", " + buttons.buttonWithTimer.activeSelf + ", " + PlayerPrefs.HasKey("Vreme7DanaUnapred"));
         foreach (double seconds in new[] { 90062.0, 3662, 62 })
         {
-            Deadline(seconds);
+            Scenes.Deadline(seconds);
             EngineHost.ApplicationPause(false);
             EngineHost.Run(3.5f);
             Show("deadline in " + seconds + " s: countdown", buttons.timerTXT.text);
         }
-        Deadline(-5);
+        Scenes.Deadline(-5);
         EngineHost.ApplicationPause(false);
         EngineHost.Run(2.1f);
         Show("time up: with timer, without timer", buttons.buttonWithTimer.activeSelf + ", " + buttons.buttonWithoutTimer.activeSelf);

@@ -271,6 +271,12 @@ public static class Scenes
         return buttons;
     }
 
+    /// <summary>Stores the seven-day reward's deadline that many seconds from now.</summary>
+    public static void Deadline(double seconds)
+    {
+        PlayerPrefs.SetString("Vreme7DanaUnapred", DateTime.UtcNow.AddSeconds(seconds).ToBinary().ToString());
+    }
+
     public static SpecialOfferController SpecialOffer()
     {
         GameObject g = Obj("SpecialOffer");

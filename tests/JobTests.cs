@@ -11,11 +11,6 @@ using Xunit;
 public abstract class EngineTest
 {
     protected EngineTest() { Scenes.Reset(); }
-
-    protected static void Deadline(double seconds)
-    {
-        PlayerPrefs.SetString("Vreme7DanaUnapred", DateTime.UtcNow.AddSeconds(seconds).ToBinary().ToString());
-    }
 }
 
 /// <summary>One test a job, started as the engine starts it.</summary>

@@ -173,14 +173,14 @@ public class RuleTests : EngineTest
         Assert.Equal(deadline, PlayerPrefs.GetString("Vreme7DanaUnapred"));
         foreach (var (seconds, text) in new[] { (90062.0, "1d:01h"), (3662.0, "01h:01m"), (62.0, "01m:01s") })
         {
-            Deadline(seconds);
+            Scenes.Deadline(seconds);
             Recheck();
             EngineHost.Run(1.25f);
             Assert.Equal(text, buttons.timerTXT.text);
         }
         EngineHost.Run(2);
         Assert.Equal("00m:59s", buttons.timerTXT.text);
-        Deadline(1.5);
+        Scenes.Deadline(1.5);
         Recheck();
         Assert.True(buttons.buttonWithTimer.activeSelf);
         EngineHost.Run(2);
@@ -196,7 +196,7 @@ public class RuleTests : EngineTest
         Assert.False(buttons.codeSystemButton.activeSelf);
 
         Scenes.Reset();
-        Deadline(-1);
+        Scenes.Deadline(-1);
         buttons = SevenDays(true, true);
         DressUpRoom room = buttons.dressUpRoom.GetComponent<DressUpRoom>();
         Assert.True(PlayerPrefs.HasKey(DressUpCharacter.otkljucaniPredmetiKey));

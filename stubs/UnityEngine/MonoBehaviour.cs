@@ -102,7 +102,7 @@ namespace UnityEngine
         {
             foreach (MonoBehaviour mb in live.ToList())
             {
-                if (mb.Running && !mb.started) { mb.started = true; if (mb.Call0("Start") is IEnumerator e) { Routine r = new Routine { owner = mb, name = "Start", steps = e }; routines.Add(r); Step(r); } }
+                if (mb.Running && !mb.started) { mb.started = true; mb.Call0("Start"); }
             }
             foreach (MonoBehaviour mb in live.ToList())
             {
@@ -185,9 +185,8 @@ namespace UnityEngine
         /// <summary>Presses and releases the pointer over an object; screen and world x, y are one to one.</summary>
         public static void Tap(GameObject target)
         {
-            Vector2 point = new Vector2(target.transform.position.x, target.transform.position.y);
-            Press(point);
-            Release(point);
+            Press(target.transform.position);
+            Release(target.transform.position);
         }
 
         public static void KeyUp(KeyCode key)
