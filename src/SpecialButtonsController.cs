@@ -26,10 +26,9 @@ public class SpecialButtonsController : MonoBehaviour {
     public GameObject sevenDaysButton;
 
     /// <summary>
-    /// The singleton is claimed in the constructor, not in Awake; a second instance destroys its
-    /// own game object.
+    /// The singleton is claimed in Awake; a second instance destroys its own game object.
     /// </summary>
-    public SpecialButtonsController()
+    private void Awake()
     {
         if (_instance == null)
         {

@@ -220,6 +220,11 @@ public class JobTests : EngineTest
         buttons.CollectedRewardAfterSevenDays();
         Assert.False(buttons.sevenDaysButton.activeSelf);
         Assert.True(buttons.dressLogic.newElementsBadge.activeSelf);
+
+        SpecialButtonsController second = Scenes.SevenDays(false);
+        second.gameObject.SetActive(true);
+        Assert.Same(buttons, SpecialButtonsController._instance);
+        Assert.True(second == null);
     }
 
     [Fact]

@@ -10,6 +10,19 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
+        internal virtual bool Gone { get { return false; } }
+
+        /// <summary>A destroyed object equals null, as in Unity.</summary>
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aGone = ReferenceEquals(a, null) || a.Gone, bGone = ReferenceEquals(b, null) || b.Gone;
+            return aGone || bGone ? aGone && bGone : ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b) { return !(a == b); }
+        public override bool Equals(object other) { return base.Equals(other); }
+        public override int GetHashCode() { return base.GetHashCode(); }
+
         /// <summary>Destroys at once; null is tolerated.</summary>
         public static void Destroy(Object obj)
         {
@@ -25,6 +38,7 @@ namespace UnityEngine
         internal readonly List<Component> components = new List<Component>();
         internal bool destroyed;
         bool active = true;
+        internal override bool Gone { get { return destroyed; } }
 
         public GameObject(string name)
         {
@@ -154,6 +168,7 @@ namespace UnityEngine
     public class Component : Object
     {
         public GameObject gameObject { get; internal set; }
+        internal override bool Gone { get { return gameObject == null; } }
         public Transform transform { get { return gameObject.transform; } }
         public override string name { get { return gameObject.name; } set { gameObject.name = value; } }
         public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
