@@ -85,6 +85,9 @@ public static class Program
         Show("press Restart, release on Quit: levels loaded", EngineHost.LevelLoads);
         EngineHost.Tap(GameObject.Find("RestartDugme"));
         Show("Restart: levels loaded, score", EngineHost.LevelLoads + ", " + LevelManager.GlobalScore);
+        EngineHost.Tap(GameObject.Find("QuitDugme"));
+        Show("Quit: levels loaded, loader shown", EngineHost.LevelLoads + ", " + end.loader.activeSelf);
+        end.loader.SetActive(false);
         EngineHost.Tap(GameObject.Find("DoubleCoinsDugme"));
         Show("DoubleCoins: coins granted", PlayerPrefs.HasKey("DoubleCoins") ? "yes" : "none (no store here)");
         EngineHost.Tap(GameObject.Find("emmaDugme"));

@@ -256,7 +256,7 @@ public class KrajIgriceConnect : MonoBehaviour {
 						LevelManager.GlobalScore = 0;
 						
 						KlikZvuk.Play ();
-						Application.LoadLevel (Application.loadedLevel);
+						loader.SetActive (true);
 
 					} else if (rez2 == "ReturnToMenuButton") {
 						PustiReklame();

@@ -68,6 +68,11 @@ public class JobTests : EngineTest
         Assert.Equal(1, EngineHost.LevelLoads);
         Assert.Equal(0, LevelManager.GlobalScore);
 
+        EngineHost.Tap(GameObject.Find("QuitDugme"));
+        Assert.Equal(1, EngineHost.LevelLoads);
+        Assert.True(end.loader.activeSelf);
+        end.loader.SetActive(false);
+
         Assert.Null(GameObject.Find("mashaDugme"));
         EngineHost.Tap(GameObject.Find("emmaDugme"));
         Assert.Equal("https://play.google.com/store/apps/details?id=com.mycatemma.virtualpet", EngineHost.LastOpenedUrl);
