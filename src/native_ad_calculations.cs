@@ -176,11 +176,11 @@ public class native_ad_calculations : MonoBehaviour {
                 NativeAdLargeImageHeight = native_ad_largeImage_source.mainTexture.height;
             }
 
-            // Landscape textures keep the canvas width, and their height becomes height × aspect.
+            // Landscape textures keep the canvas width, and their height becomes width / aspect.
             // Portrait or square ones are fitted by height, with width = height × aspect. Example:
             // a 600x800 texture under a 768 cap stays 600 high and 450 wide.
             if (native_ad_largeImage_source.mainTexture.height < native_ad_largeImage_source.mainTexture.width) {
-                native_ad_largeImage.GetComponent<RectTransform>().sizeDelta = new Vector2(NativeAdLargeImageWidth, NativeAdLargeImageHeight * NativeAdLargeImageAspectRatio);
+                native_ad_largeImage.GetComponent<RectTransform>().sizeDelta = new Vector2(NativeAdLargeImageWidth, NativeAdLargeImageWidth / NativeAdLargeImageAspectRatio);
             } else {
                 native_ad_largeImage.GetComponent<RectTransform>().sizeDelta = new Vector2(NativeAdLargeImageHeight * NativeAdLargeImageAspectRatio, NativeAdLargeImageHeight);
             }

@@ -119,8 +119,8 @@ public class RuleTests : EngineTest
     }
 
     [Theory]
-    [InlineData(1200, 628, 1080, 1200, -728)]
-    [InlineData(2000, 1000, 1080, 1536, -868)]
+    [InlineData(1200, 628, 1080, 565.2f, -728)]
+    [InlineData(2000, 1000, 1080, 540, -868)]
     [InlineData(450, 600, 450, 600, -700)]
     [InlineData(600, 800, 576, 768, -868)]
     public void FullScreenPanelCapsTheImageAt40PercentOfTheCanvasHeight(int width, int height, float imageX, float imageY, float contentTop)
