@@ -78,6 +78,7 @@ public class native_ad_calculations : MonoBehaviour {
         // Back key on Android maps to Escape. Time is resumed first because the close coroutine
         // waits on scaled time and would never finish while timeScale is 0.
         if (Input.GetKeyUp(KeyCode.Escape)) {
+            CancelInvoke("PodesiTimeSkale");
             Time.timeScale = 1;
             StartCoroutine("UgasiNativeNaBackDugme");
         }
@@ -217,6 +218,7 @@ public class native_ad_calculations : MonoBehaviour {
     /// </summary>
     public void SkloniNativeAD(string arg) {
         Debug.Log("Skloni native ad NI");
+        CancelInvoke("PodesiTimeSkale");
         Time.timeScale = 1.0f;
         StartCoroutine("AllowClick");
     }
