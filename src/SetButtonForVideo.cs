@@ -114,8 +114,9 @@ public class SetButtonForVideo : MonoBehaviour {
 
         if (Constants.imaVideoReklame)
         {
-            // First spin after 1 second, then every 180 seconds; each call here adds one more
+            // First spin after 1 second, then every 180 seconds; a new check replaces the
             // repeating invoke.
+            CancelInvoke("ActivateButtonAnimation");
             InvokeRepeating("ActivateButtonAnimation", 1.0f, 180f);
         }
     }
