@@ -23,7 +23,7 @@ public class SpinTheWheelController : MonoBehaviour {
 
     private int winField;
     private int coinsAmountReceived;
-    private int diamondsAmountReceive;
+    private int diamondsAmountReceived;
 
     public GameObject watchButton;
     public GameObject closeVideoButton;
@@ -151,8 +151,8 @@ public class SpinTheWheelController : MonoBehaviour {
             rewardTxtObjects[0].SetActive(false);
             icoCoin.SetActive(false);
             icoDiamond.SetActive(true);
-            coinsAmountReceived = fields[winField].GetComponent<FieldSettingsOnWheel>().rewardForField;
-            rewardText[1].text = "+" + coinsAmountReceived.ToString();
+            diamondsAmountReceived = fields[winField].GetComponent<FieldSettingsOnWheel>().rewardForField;
+            rewardText[1].text = "+" + diamondsAmountReceived.ToString();
         }else
         if (fields[winField].GetComponent<FieldSettingsOnWheel>().receivingCoins)
         {
@@ -160,8 +160,8 @@ public class SpinTheWheelController : MonoBehaviour {
             rewardTxtObjects[1].SetActive(false);
             icoDiamond.SetActive(false);
             icoCoin.SetActive(true);
-            diamondsAmountReceive = fields[winField].GetComponent<FieldSettingsOnWheel>().rewardForField;
-            rewardText[0].text = "+" + diamondsAmountReceive.ToString();
+            coinsAmountReceived = fields[winField].GetComponent<FieldSettingsOnWheel>().rewardForField;
+            rewardText[0].text = "+" + coinsAmountReceived.ToString();
         }
     }
 
