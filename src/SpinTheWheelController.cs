@@ -258,7 +258,7 @@ public class SpinTheWheelController : MonoBehaviour {
         for (int i = 0; i < fields.Length; i++)
         {
 
-            int child = ReturnChildForActivation();
+            ReturnChildForActivation();
 
             if (receivingCoins)
             {
