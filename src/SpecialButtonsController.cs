@@ -99,18 +99,18 @@ public class SpecialButtonsController : MonoBehaviour {
                 // binary text. Reopening the game does not push it back.
                 if (!PlayerPrefs.HasKey("Vreme7DanaUnapred"))
                 {
-                    DateTime letsSet = DateTime.UtcNow;
+                    DateTime now = DateTime.UtcNow;
 
 
-                    DateTime pomerenoZaDve = letsSet.AddDays(7);
-                    PlayerPrefs.SetString("Vreme7DanaUnapred", pomerenoZaDve.ToBinary().ToString());
+                    DateTime deadline = now.AddDays(7);
+                    PlayerPrefs.SetString("Vreme7DanaUnapred", deadline.ToBinary().ToString());
                     // Test flag: the deadline is replaced by one minute from now.
                     if (Constants.sedamDanaTest)
                     {
-                        letsSet = DateTime.UtcNow;
+                        now = DateTime.UtcNow;
 
-                        pomerenoZaDve = letsSet.AddMinutes(1);
-                        PlayerPrefs.SetString("Vreme7DanaUnapred", pomerenoZaDve.ToBinary().ToString());
+                        deadline = now.AddMinutes(1);
+                        PlayerPrefs.SetString("Vreme7DanaUnapred", deadline.ToBinary().ToString());
                     }
 
                 }
