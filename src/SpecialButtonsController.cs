@@ -186,9 +186,9 @@ public class SpecialButtonsController : MonoBehaviour {
         // the timer ends straight away.
         long deserTime = Convert.ToInt64(PlayerPrefs.GetString("Vreme7DanaUnapred", DateTime.UtcNow.ToBinary().ToString()));
 
-        DateTime speedTime = DateTime.FromBinary(deserTime);
+        DateTime storedTime = DateTime.FromBinary(deserTime);
 
-        TimeSpan diff = speedTime.Subtract(now);
+        TimeSpan diff = storedTime.Subtract(now);
         timeLeft = diff.TotalSeconds;
         
         if (timeLeft > 0)
@@ -244,9 +244,9 @@ public class SpecialButtonsController : MonoBehaviour {
         DateTime now = DateTime.UtcNow;
         long deserTime = Convert.ToInt64(PlayerPrefs.GetString("Vreme7DanaUnapred", DateTime.UtcNow.ToBinary().ToString()));
 
-        DateTime speedTime = DateTime.FromBinary(deserTime);
+        DateTime storedTime = DateTime.FromBinary(deserTime);
 
-        TimeSpan diff = speedTime.Subtract(now);
+        TimeSpan diff = storedTime.Subtract(now);
         timeLeft = diff.TotalSeconds;
         
         if (timeLeft <= 0)

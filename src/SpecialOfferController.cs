@@ -21,9 +21,9 @@ public class SpecialOfferController : MonoBehaviour {
         DateTime now = DateTime.Now;
         long deserTime = Convert.ToInt64(PlayerPrefs.GetString("KupioSpecialOfferDijamanti", DateTime.Now.ToBinary().ToString()));
 
-        DateTime speedTime = DateTime.FromBinary(deserTime);
+        DateTime storedTime = DateTime.FromBinary(deserTime);
 
-        TimeSpan diff = now.Subtract(speedTime);
+        TimeSpan diff = now.Subtract(storedTime);
         if (diff.TotalDays > 6)
         {
             PlayerPrefs.DeleteKey("KupioSpecialOfferDijamanti");
@@ -104,9 +104,9 @@ public class SpecialOfferController : MonoBehaviour {
         // on the session count.
         long deserTime = Convert.ToInt64(PlayerPrefs.GetString("PrvoPaljenjeIgre", DateTime.Now.ToBinary().ToString()));
 
-        DateTime speedTime = DateTime.FromBinary(deserTime);
+        DateTime storedTime = DateTime.FromBinary(deserTime);
 
-        TimeSpan diff = currentTime.Subtract(speedTime);
+        TimeSpan diff = currentTime.Subtract(storedTime);
         int hours = (int)diff.TotalHours;
         int days = (int)diff.TotalDays;
         // The retention event is logged at most once, guarded by its own key.
