@@ -11,11 +11,10 @@ public class AboutDeveloperScaleFix : MonoBehaviour
 
     // Use this for initialization
     void Start () {
-        float screenWidth = 0.0f;
-        screenWidth = ((float)Screen.width/(float)Screen.height);
+        float aspectRatio = (float)Screen.width / Screen.height;
         // Cell width grows linearly with aspect: at 16:9 (0.5625) 665 × 0.5625 − 30.9 ≈ 343.
         // Height stays 170.
-        float newWidth = 665 * screenWidth - 30.9f;
+        float newWidth = 665 * aspectRatio - 30.9f;
 
         for (int index = 0; index < buttonGroup.Length; index++)
         {
@@ -24,7 +23,7 @@ public class AboutDeveloperScaleFix : MonoBehaviour
 
         // The collider width uses a slightly different line: at 0.5625 it gives about 318,
         // narrower than the cell, so taps near the edges miss.
-        float newWidthCollider = 666.6667F *screenWidth - 56.666668F;
+        float newWidthCollider = 666.6667F *aspectRatio - 56.666668F;
 
         // Includes colliders on nested children and on inactive holders' active children. Both
         // holders get the same size.
