@@ -33,12 +33,12 @@ public class SetBubbleForNativeAd : MonoBehaviour
         UnifiedNativeAdController._instance.RegisterNativeAdForClick(installButton, iconButton, labelButton);
 
         // Uses the ad icon when there is one, otherwise falls back to the controller's other
-        // texture; both branches cast to Texture2D, so a null fallback fails at Sprite.Create.
+        // texture; a null fallback fails at Sprite.Create.
         if (UnifiedNativeAdController._instance.ReturnIconTexture() != null)
         {
             Debug.Log("Icon Texture is not NULL!");
 
-            Texture2D tekstura = (Texture2D)UnifiedNativeAdController._instance.ReturnIconTexture();
+            Texture2D tekstura = UnifiedNativeAdController._instance.ReturnIconTexture();
             Sprite iconSprite = Sprite.Create(tekstura, new Rect(0.0f, 0.0f, tekstura.width, tekstura.height), new Vector2(0.5f, 0.5f));
             icon.sprite = iconSprite;
         }
@@ -46,7 +46,7 @@ public class SetBubbleForNativeAd : MonoBehaviour
         {
             Debug.Log("Icon Texture is NULL!");
 
-            Texture2D tekstura = (Texture2D)UnifiedNativeAdController._instance.RetunTextures2D();
+            Texture2D tekstura = UnifiedNativeAdController._instance.RetunTextures2D();
             Sprite iconSprite = Sprite.Create(tekstura, new Rect(0.0f, 0.0f, tekstura.width, tekstura.height), new Vector2(0.5f, 0.5f));
             icon.sprite = iconSprite;
         }

@@ -59,12 +59,12 @@ public class SetUpFoodButton : MonoBehaviour {
 
     public void ResetAllPrices()
     {
-        prices.text = ((int)0).ToString();
+        prices.text = "0";
 
         // The locked price text may be unset and is then skipped.
         if (lockedFoodPrices != null)
         {
-            lockedFoodPrices.text = ((int)0).ToString();
+            lockedFoodPrices.text = "0";
         }
     }
 

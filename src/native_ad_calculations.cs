@@ -130,7 +130,7 @@ public class native_ad_calculations : MonoBehaviour {
             Debug.Log("Screen Max Height: " + screenMaxHeight);
             Debug.Log("(float)Screen.width: " + canvasRect.rect.width);
 
-            float NativeAdLargeImageAspectRatio = (float)native_ad_largeImage_source.mainTexture.width / (float)native_ad_largeImage_source.mainTexture.height;
+            float NativeAdLargeImageAspectRatio = (float)native_ad_largeImage_source.mainTexture.width / native_ad_largeImage_source.mainTexture.height;
 
             float NativeAdLargeImageHeight = canvasRect.rect.width / NativeAdLargeImageAspectRatio;
             Debug.Log("Native Ad Large Image Height: " + NativeAdLargeImageHeight);
@@ -160,7 +160,7 @@ public class native_ad_calculations : MonoBehaviour {
             screenMaxHeight = canvasRect.rect.height * 40 / 100;
             Debug.Log("Screen Max Height: " + screenMaxHeight);
             Debug.Log("(float)Screen.width: " + canvasRect.rect.width);
-            float NativeAdLargeImageAspectRatio = (float)native_ad_largeImage_source.mainTexture.width / (float)native_ad_largeImage_source.mainTexture.height;
+            float NativeAdLargeImageAspectRatio = (float)native_ad_largeImage_source.mainTexture.width / native_ad_largeImage_source.mainTexture.height;
             Debug.Log("Native Ad Large Image AspectRation: " + NativeAdLargeImageAspectRatio);
 
             float NativeAdLargeImageHeight = canvasRect.rect.width / NativeAdLargeImageAspectRatio;
