@@ -317,15 +317,15 @@ public class KrajIgriceConnect : MonoBehaviour {
 	} 
 	
 	//Vraca potreban gameObject preko Raycast-a
-	string RaycastFunct(Vector3 tach){
+	string RaycastFunct(Vector3 touch){
 		
-		RaycastHit slika;
+		RaycastHit hit;
 		// The z offset sets how far in front of the camera the ray starts, and hits are only taken
 		// within 30 units.
-		Ray ray = smashCamera.ScreenPointToRay (tach+new Vector3(0,0,4.71f));
-		if (Physics.Raycast(ray,out slika ,30f)) {
+		Ray ray = smashCamera.ScreenPointToRay (touch+new Vector3(0,0,4.71f));
+		if (Physics.Raycast(ray,out hit ,30f)) {
 			// The name of the hit object acts as the button id that Update compares against.
-			return slika.transform.name ;
+			return hit.transform.name ;
 		} else {
 			return string.Empty ;
 		}
